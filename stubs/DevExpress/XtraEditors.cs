@@ -124,7 +124,9 @@ namespace DevExpress.XtraEditors
             foreach (EditorButton eb in list)
             {
                 Button b = new Button { Dock = DockStyle.Right, Width = 22, TabStop = false, Padding = Padding.Empty };
-                b.Text = eb.Kind == ButtonPredefines.Combo ? "v" : "...";
+                string text = eb.Kind == ButtonPredefines.Combo ? "v" : "...";
+                // Mono draws no text on a button this low, so the glyph is painted here.
+                b.Paint += (s, e) => TextRenderer.DrawText(e.Graphics, text, b.Font, b.ClientRectangle, b.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 b.Click += (s, e) => OnButtonClick(new ButtonPressedEventArgs(eb));
                 buttons.Add(b);
                 Controls.Add(b);
