@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Torvoza.Core;
 using Torvoza.Fgs.Agent;
@@ -147,7 +148,8 @@ namespace Torvoza.Common
                 if (dialog.ShowDialog() != DialogResult.OK) return;
                 List<GridColumn> columns = gridView.VisibleColumns.Cast<GridColumn>().ToList();
                 StringBuilder text = new StringBuilder();
-                text.AppendLine(string.Join(",", columns.Select(c => CsvField(c.Caption))));
+                // A banded column's header names its band too, as in "旗舰店销售".
+                text.AppendLine(string.Join(",", columns.Select(c => CsvField(((c as BandedGridColumn)?.OwnerBand?.Caption ?? "") + c.Caption))));
                 for (int i = 0; i < gridView.RowCount; i++)
                 {
                     text.AppendLine(string.Join(",", columns.Select(c => CsvField(gridView.GetRowCellDisplayText(i, c)))));
