@@ -714,7 +714,7 @@ namespace Torvoza.Eip
                     if (!sOption.Equals("1"))
                     {
                         // 是否有超额保存权限
-                        bool hasSuperPowerRight = Right.HasSuperPowerRight(GlobalObject.UserID);
+                        bool hasSuperPowerRight = Torvoza.Fgs.Agent.Right.HasSuperPowerRight(GlobalObject.UserID);
                         if (!hasSuperPowerRight)
                         {
                             BusinessCommon.ShowMessage(LanguageManager.GetLanguage("FormSorting", "NotSaveBalanceAmountBeyondXYAmount"), "");
