@@ -255,7 +255,7 @@ namespace Torvoza.Fgs.Agent
                     + "Input_Time, Warehouse_No, BillType FROM SmartSorting WHERE SmartSortingID = @p0", id);
                 if (head.Rows.Count == 0) return null;
                 DataTable detail = Fill(cn, "SELECT RowNo, " + string.Join(", ", BillColumns) + ", SizeIndex, Quantity FROM SmartSortingFlatDetail WHERE SmartSortingID = @p0 ORDER BY RowNo, SizeIndex", id);
-                int maxSize = Math.Max(ConvertToInt(Scalar(cn, "SELECT IFNULL(MAX(SizeIndex), 0) FROM SizeGroup")),
+                int maxSize = Math.Max(CacheManager.MaxSizeCount,
                     detail.Rows.Cast<DataRow>().Select(r => ConvertToInt(r["SizeIndex"])).DefaultIfEmpty(0).Max());
                 DataSet ds = CreateDraftSet(maxSize);
                 Copy(head, ds.Tables["SmartSorting"]);
