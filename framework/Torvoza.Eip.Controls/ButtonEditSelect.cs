@@ -72,7 +72,7 @@ namespace Torvoza.Eip.Controls
         /// </summary>
         public void ResetDisplayText(DataSet condition)
         {
-            Text = string.Join(",", QueryControlBase.ConditionIDs(condition, null, null));
+            Text = string.Join(",", Torvoza.Fgs.Agent.AdjustGoodsFlat.ConditionIDs(condition, null, null));
             this.condition = condition == null || condition.Tables.Count == 0 ? null : condition;
         }
 

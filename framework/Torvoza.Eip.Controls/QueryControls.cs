@@ -65,7 +65,7 @@ namespace Torvoza.Eip.Controls
         public void SetFilterValue(DataSet condition)
         {
             chosen.Clear();
-            chosen.AddRange(ConditionIDs(condition, header, idField).Take(multiSelect ? int.MaxValue : 1));
+            chosen.AddRange(AdjustGoodsFlat.ConditionIDs(condition, header, idField).Take(multiSelect ? int.MaxValue : 1));
             filling = true;
             txtFilter.Text = "";
             filling = false;
@@ -85,18 +85,6 @@ namespace Torvoza.Eip.Controls
             dt.Columns.Add(idField);
             ids.ForEach(id => dt.Rows.Add(id));
             return ds;
-        }
-
-        /// <summary>
-        /// The IDs in a condition set's list table "{header}${ID}$" (any "$" table when header is null).
-        /// </summary>
-        internal static List<string> ConditionIDs(DataSet ds, string header, string column)
-        {
-            DataTable dt = ds == null ? null : ds.Tables.Cast<DataTable>().FirstOrDefault(t => t.Columns.Count > 0
-                && (header == null ? t.TableName.Contains("$") : t.TableName.StartsWith(header + "$", StringComparison.OrdinalIgnoreCase)));
-            if (dt == null) return new List<string>();
-            DataColumn col = column != null && dt.Columns.Contains(column) ? dt.Columns[column] : dt.Columns[0];
-            return dt.Rows.Cast<DataRow>().Select(r => ConvertService.ConvertToString(r[col]).Trim()).Where(s => s != "").Distinct().ToList();
         }
 
         protected override void OnLoad(EventArgs e)

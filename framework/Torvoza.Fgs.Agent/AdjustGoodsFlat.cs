@@ -25,7 +25,7 @@ namespace Torvoza.Fgs.Agent
         /// </summary>
         public static DataSet SelectAdjustData(DataSet warehouseCond, DataSet customerCond, DataSet goodsCond, DateTime from, DateTime to)
         {
-            List<string> goodsIDs = ConditionList(goodsCond, "__goods__", "Goods_No");
+            List<string> goodsIDs = ConditionIDs(goodsCond, "__goods__", "Goods_No");
             DataTable outSelect = goodsCond != null && goodsCond.Tables.Contains("OutSelectItem") ? goodsCond.Tables["OutSelectItem"] : null;
             DataSet ds = new DataSet("AdjustData");
             DataTable customers, warehouses, skus;
@@ -35,9 +35,9 @@ namespace Torvoza.Fgs.Agent
             using (SqliteConnection cn = Open())
             {
                 List<object> args = new List<object>();
-                customers = Fill(cn, "SELECT Customer_ID, Abbrev FROM Customer" + InFilter(" WHERE Customer_ID", ConditionList(customerCond, "__customer__", "Customer_ID"), args) + " ORDER BY Customer_ID", args.ToArray());
+                customers = Fill(cn, "SELECT Customer_ID, Abbrev FROM Customer" + InFilter(" WHERE Customer_ID", ConditionIDs(customerCond, "__customer__", "Customer_ID"), args) + " ORDER BY Customer_ID", args.ToArray());
                 args.Clear();
-                warehouses = Fill(cn, "SELECT Warehouse_No, Warehouse_Na FROM Warehouse" + InFilter(" WHERE Warehouse_No", ConditionList(warehouseCond, "__warehouse__", "Warehouse_No"), args) + " ORDER BY Warehouse_No", args.ToArray());
+                warehouses = Fill(cn, "SELECT Warehouse_No, Warehouse_Na FROM Warehouse" + InFilter(" WHERE Warehouse_No", ConditionIDs(warehouseCond, "__warehouse__", "Warehouse_No"), args) + " ORDER BY Warehouse_No", args.ToArray());
 
                 // Output items "G.<Goods column>", taken only for real Goods columns and named by their caption.
                 Dictionary<string, string> goodsColumns = Fill(cn, "PRAGMA table_info(Goods)").Rows.Cast<DataRow>()
@@ -51,7 +51,7 @@ namespace Torvoza.Fgs.Agent
                 }
 
                 args.Clear();
-                string inList = goodsIDs == null ? null : Params(args, goodsIDs);
+                string inList = goodsIDs.Count == 0 ? null : Params(args, goodsIDs);
                 Func<string, string> goodsIn = column => inList == null ? "1 = 1" : column + " IN (" + inList + ")";
                 skus = Fill(cn, "SELECT g.Goods_No, g.Goods_Name, gc.ColorID, IFNULL(c.Color, '') AS Color, gc.Long, s.Size, s.SizeIndex, g.Supply_No, g.DpPrice"
                     + string.Concat(items.Select((item, i) => ", g.\"" + item.Key + "\" AS O" + i))
@@ -417,22 +417,22 @@ namespace Torvoza.Fgs.Agent
         }
 
         /// <summary>
-        /// The IDs of a condition set's list table (name starting with header + "$", the one with the column
-        /// first), or null for no filter.
+        /// The IDs of a condition set's list table: its name starts with header + "$" (any "$" table for a null
+        /// header), the one with the column first. Empty when there is none: no filter on that side.
         /// </summary>
-        private static List<string> ConditionList(DataSet ds, string header, string column)
+        internal static List<string> ConditionIDs(DataSet ds, string header, string column)
         {
-            List<DataTable> lists = ds == null ? new List<DataTable>() : ds.Tables.Cast<DataTable>().Where(t => t.TableName.StartsWith(header + "$", StringComparison.OrdinalIgnoreCase)).ToList();
-            DataTable dt = lists.FirstOrDefault(t => t.Columns.Contains(column)) ?? lists.FirstOrDefault();
-            if (dt == null || dt.Columns.Count == 0) return null;
-            DataColumn col = dt.Columns.Contains(column) ? dt.Columns[column] : dt.Columns[0];
-            List<string> ids = Rows(dt).Select(r => ConvertToString(r[col]).Trim()).Where(s => s != "").Distinct().ToList();
-            return ids.Count == 0 ? null : ids;
+            List<DataTable> lists = ds == null ? new List<DataTable>() : ds.Tables.Cast<DataTable>().Where(t => t.Columns.Count > 0
+                && (header == null ? t.TableName.Contains("$") : t.TableName.StartsWith(header + "$", StringComparison.OrdinalIgnoreCase))).ToList();
+            DataTable dt = lists.FirstOrDefault(t => column != null && t.Columns.Contains(column)) ?? lists.FirstOrDefault();
+            if (dt == null) return new List<string>();
+            DataColumn col = column != null && dt.Columns.Contains(column) ? dt.Columns[column] : dt.Columns[0];
+            return Rows(dt).Select(r => ConvertToString(r[col]).Trim()).Where(s => s != "").Distinct().ToList();
         }
 
         private static string InFilter(string prefix, List<string> ids, List<object> args)
         {
-            return ids == null ? "" : prefix + " IN (" + Params(args, ids) + ")";
+            return ids.Count == 0 ? "" : prefix + " IN (" + Params(args, ids) + ")";
         }
 
         private static bool Flag(DataSet ds, string table)
