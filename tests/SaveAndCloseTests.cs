@@ -128,6 +128,7 @@ namespace Torvoza.Tests
             // Ctrl+3 pressed in the grid: the key message goes up to the form before the grid handles it.
             using (HoldCtrl())
             {
+                WaitFor(() => Control.ModifierKeys == Keys.Control);
                 object[] key = { Message.Create(Grid.Handle, 0x100, (IntPtr)Keys.D3, IntPtr.Zero) };
                 typeof(Control).GetMethod("ProcessKeyPreview", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Grid, key);
             }
