@@ -1238,11 +1238,11 @@ namespace Torvoza.Eip
             DataTable dt = this.bandGridControl1.DataSource;
             DataTable dtBillList = GetBillListDataSource();
             DataRow dr = dtBillList.NewRow();
-            // The ID is the row count before the add, padded to five digits, so the first row gets
-            // "00000". The ID is handed out before the merge check below. When the row merges into
-            // an existing one, the new row and its ID are thrown away, so IDs stay unique only
-            // while rows are only ever added.
-            dr["ID"] = dtBillList.Rows.Count.ToString().PadLeft(5, '0');
+            // The ID is one more than the largest ID in the list, padded to five digits, so the
+            // first row gets "00000" and a row removed by undo never leaves its ID to a new row.
+            // The ID is handed out before the merge check below. When the row merges into an
+            // existing one, the new row and its ID are thrown away.
+            dr["ID"] = dtBillList.Rows.Cast<DataRow>().Select(r => int.Parse(r["ID"].ToString()) + 1).DefaultIfEmpty(0).Max().ToString().PadLeft(5, '0');
             dr["BillType"] = type;
             dr["BillName"] = billName;
             dr["OutItem"] = outItem;

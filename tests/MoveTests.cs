@@ -51,11 +51,14 @@ namespace Torvoza.Tests
             Open();
             Query();
             Move(0, Main, Shop1, 3);
+            Move(1, Shop1, Shop2, 1);
             Assert.Equal("Sorting", BillList.Rows[0]["BillType"]);
 
+            View.FocusedRowHandle = 0;
+            View.FocusedColumn = View.Columns[Shop1];
             form.Call("barCannel_ItemClick", null, null);
             Assert.Equal(new[] { 8, 0 }, new[] { Cell(0, Main), Cell(0, Shop1) });
-            Assert.Empty(BillList.Rows);
+            Assert.Equal("ShopApplyOut", BillList.Rows.Cast<DataRow>().Single()["BillType"]);
 
             Answer(Reply(), Reply());
             View.FocusedColumn = View.Columns["C+S1$SaleQt"];
@@ -63,6 +66,10 @@ namespace Torvoza.Tests
             View.FocusedColumn = View.Columns[Shop1];
             form.Call("barCannel_ItemClick", null, null);
             Assert.Equal(new[] { "请选择库存列进行撤销", "没有可撤销的数据" }, Messages);
+
+            // A move after the undo gets an ID of its own, so its accounting stays on its own bill.
+            Move(0, Main, Shop1, 2);
+            Assert.Equal(new[] { "00001", "00002" }, BillList.Rows.Cast<DataRow>().Select(r => (string)r["ID"]));
         }
 
         [Fact]
