@@ -400,13 +400,26 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (grid == null || updateLock > 0) return;
             List<GridColumn> order = DisplayOrder();
             List<GridColumn> fixedColumns = order.FindAll(IsFixed);
-            if (MonoFirstColumn != null && fixedColumns.Count > 0)
+            if (MonoFirstColumn != null)
             {
-                // Under Mono the fixed columns are placed where painting starts, so that the
-                // columns scrolled out to the left are the unfixed ones.
-                int first = Math.Min((int)MonoFirstColumn.GetValue(grid), order.Count - fixedColumns.Count);
+                // Mono's DataGridView takes the first painted column for a scroll value by column
+                // index, counting hidden and fixed columns, stops short of the last one and keeps it
+                // once the scroll bar goes. Here it is the first unfixed column, in display order,
+                // that starts at or after the value, so that each step moves at least one column;
+                // the scroll bar's end, or a grid wide enough for all, stops at the column from which
+                // the rest fits beside the fixed ones. These are placed where painting starts.
+                int room = grid.ColumnRoom, first = 0, start = 0, rest = 0;
+                fixedColumns.FindAll(c => c.Col.Visible).ForEach(c => room -= c.Col.Width);
                 order.RemoveAll(IsFixed);
-                order.InsertRange(Math.Max(first, 0), fixedColumns);
+                order.FindAll(c => c.Col.Visible).ForEach(c => rest += c.Col.Width);
+                for (; first < order.Count && rest > room && (start < grid.ScrollValue || grid.ScrollValue >= grid.LastScrollValue); first++)
+                {
+                    int width = order[first].Col.Visible ? order[first].Col.Width : 0;
+                    start += width;
+                    rest -= width;
+                }
+                order.InsertRange(first, fixedColumns);
+                MonoFirstColumn.SetValue(grid, first);
             }
             foreach (GridColumn c in order)
             {
@@ -428,7 +441,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         internal void Scrolled()
         {
-            if (MonoFirstColumn != null && columns.List.Exists(IsFixed)) LayoutColumns();
+            if (MonoFirstColumn != null) LayoutColumns();
         }
 
         internal virtual void SetHeaderHeight(GridControl grid)
