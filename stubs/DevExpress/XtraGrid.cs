@@ -28,7 +28,7 @@ namespace DevExpress.XtraGrid
             RowHeadersWidth = 24;
             BackgroundColor = SystemColors.Window;
             DoubleBuffered = true;
-            HorizontalScrollBar.ValueChanged += (s, e) => Scrolled(HorizontalScrollBar.Value);
+            HorizontalScrollBar.ValueChanged += (s, e) => View?.Scrolled();
         }
 
         // Raises DataSourceChanged only when the value changes.
@@ -119,26 +119,20 @@ namespace DevExpress.XtraGrid
         protected override void OnScroll(ScrollEventArgs e)
         {
             base.OnScroll(e);
-            if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) Scrolled(e.NewValue);
+            if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) View?.Scrolled();
         }
 
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            Scrolled(HorizontalScrollBar.Value);
-        }
-
-        // The horizontal scroll value last asked for, the largest the scroll bar takes, and the width
-        // left for columns beside the row headers and the vertical scroll bar.
-        internal int ScrollValue { get; private set; }
-        internal int LastScrollValue => HorizontalScrollBar.Maximum - HorizontalScrollBar.LargeChange + 1;
-        internal int ColumnRoom => ClientSize.Width - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
-
-        private void Scrolled(int value)
-        {
-            ScrollValue = value;
             View?.Scrolled();
         }
+
+        // The horizontal scroll value, the largest the scroll bar takes, and the width left for
+        // columns beside the row headers and the vertical scroll bar.
+        internal int ScrollValue => HorizontalScrollBar.Value;
+        internal int LastScrollValue => HorizontalScrollBar.Maximum - HorizontalScrollBar.LargeChange + 1;
+        internal int ColumnRoom => ClientSize.Width - (RowHeadersVisible ? RowHeadersWidth : 0) - (VerticalScrollBar.Visible ? VerticalScrollBar.Width : 0);
 
         protected override void OnCurrentCellChanged(EventArgs e)
         {
