@@ -39,6 +39,7 @@ namespace Torvoza.Eip
 
         #region 变量
         private BackgroundWorker backWorkShowSKU;
+        private BackgroundWorker backWorkShopPicture;
         List<string> FixColumns;
         private System.Data.DataSet _DsMain = null;
 
@@ -272,7 +273,7 @@ namespace Torvoza.Eip
         /// </summary>
         private void BackgroupShowPicture(string goodsNo, string colorID)
         {
-            BackgroundWorker backWorkShopPicture = new BackgroundWorker();
+            backWorkShopPicture = new BackgroundWorker();
             backWorkShopPicture.DoWork += new DoWorkEventHandler(backWorkShopPicture_DoWork);
             backWorkShopPicture.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backWorkShopPicture_RunWorkerCompleted);
             backWorkShopPicture.RunWorkerAsync(new string[] { goodsNo, colorID });
@@ -280,8 +281,9 @@ namespace Torvoza.Eip
 
         private void backWorkShopPicture_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // The image comes from a separate worker for each row change, so a slow download can
-            // finish after a later one and show an earlier item's picture.
+            // The image comes from a separate worker for each row change. Only the latest worker's
+            // image is shown, so a slow download that finishes after a later one is dropped.
+            if (sender != backWorkShopPicture) return;
             this.pictureEdit1.Image = (Image)e.Result;
         }
 
@@ -331,7 +333,7 @@ namespace Torvoza.Eip
         private void backWorkShowSKU_DoWork(object sender, DoWorkEventArgs e)
         {
             string goodsNo = ConvertService.ConvertToString(e.Argument);
-            ShowSKU(goodsNo);
+            Invoke(new Action<string>(ShowSKU), goodsNo);
         }
 
         private void gvDetailHorz_FocusedColumnChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedColumnChangedEventArgs e)
@@ -340,16 +342,15 @@ namespace Torvoza.Eip
             GridColumn column = this.bandGridControl1.advBandedGridView1.FocusedColumn;
             if (IsCustomerColumn(column))
             {
-                if (e.FocusedColumn != null)
+                if (e == null || e.FocusedColumn != null)
                     this.gvOtherInfo.FocusedColumn = this.gvOtherInfo.Columns[GenericCommon.SplitID(column.FieldName, "$")];
             }
         }
 
         private void ShowSKU(string goodsNo)
         {
-            // This runs inside BackgroundWorker.DoWork, yet it reads the focused column and writes
-            // rows of a bound table. The Load handler turns off DevExpress threading-problem
-            // detection, which would otherwise flag this.
+            // BackgroundWorker.DoWork hands this to the UI thread, because it reads the focused
+            // column and writes rows of a bound table.
             if (!IsCustomerColumn(this.bandGridControl1.advBandedGridView1.FocusedColumn)) return;
             DataTable table = this.bandGridControl1.DataSource;
             DevExpress.XtraGrid.Columns.GridColumn[] columns = GetCustomerHorzColumns(bandGridControl1.advBandedGridView1);
@@ -358,9 +359,10 @@ namespace Torvoza.Eip
             foreach (DevExpress.XtraGrid.Columns.GridColumn column in columns)
             {
                 string customerID = column.FieldName;
-                // This counts the distinct colours of this item that have a positive value in the
-                // party column. For example, two colours of one item with stock 4 and 0 at a shop
-                // give 1.
+                if (customerID.Split('$')[1] != "StockQt") continue;
+                // Only the stock column of each party band counts. This counts the distinct colours
+                // of this item that have positive stock at the party. For example, two colours of
+                // one item with stock 4 and 0 at a shop give 1.
                 var cql = tableClone.AsEnumerable().Where(r => (ConvertService.ConvertToInt(r[customerID]) > 0 && ConvertService.ConvertToString(r["Goods_No"]) == goodsNo)).GroupBy(p => new { Goods_No = ConvertService.ConvertToString(p["Goods_No"]), ColorID = ConvertService.ConvertToString(p["ColorID"]) });
                 int sku = cql.Count();
 

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
@@ -104,6 +106,13 @@ namespace Torvoza.Tests
             WaitFor(() => form.Get<PictureEdit>("pictureEdit1").Image != null);
             DataRow sku = ((DataTable)otherInfo.GridControl.DataSource).Select("ItemKey = 'SKUQuantity' AND Size = 'M'")[0];
             Assert.Equal(1, ConvertService.ConvertToInt(sku["C+S1"]));
+
+            // The SKU counts are written on the form's thread, not on the worker's.
+            var writers = new List<Thread>();
+            sku.Table.ColumnChanged += (s, e) => { lock (writers) writers.Add(Thread.CurrentThread); };
+            Click(0, "C+S1$StockQt");
+            WaitFor(() => writers.Count > 0);
+            Assert.All(writers, t => Assert.Same(Thread.CurrentThread, t));
 
             var merge = new CellMergeEventArgs(View.Columns["Goods_No"], 0, 1);
             form.Call("gvDetailHorz_CellMerge", View, merge);
