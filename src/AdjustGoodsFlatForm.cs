@@ -1244,7 +1244,7 @@ namespace Torvoza.Eip
             // first row gets "00000" and a row removed by undo never leaves its ID to a new row.
             // The ID is handed out before the merge check below. When the row merges into an
             // existing one, the new row and its ID are thrown away.
-            dr["ID"] = dtBillList.Rows.Cast<DataRow>().Select(r => int.Parse(r["ID"].ToString()) + 1).DefaultIfEmpty(0).Max().ToString().PadLeft(5, '0');
+            dr["ID"] = dtBillList.Rows.Cast<DataRow>().Select(r => ConvertService.ConvertToInt(r["ID"]) + 1).DefaultIfEmpty(0).Max().ToString().PadLeft(5, '0');
             dr["BillType"] = type;
             dr["BillName"] = billName;
             dr["OutItem"] = outItem;
