@@ -16,7 +16,6 @@ using Torvoza.Controls;
 using Torvoza.Fgs.Agent;
 using Torvoza.Eip.Controls;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Columns;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.BandedGrid;
@@ -298,7 +297,7 @@ namespace Torvoza.Eip
                 url = data.Url;
             // An empty URL is passed on when no picture record exists, and the call's result is
             // shown as is.
-            Image image = GenericCommon.GetPictureFromWebUrl(url); ;
+            Image image = GenericCommon.GetPictureFromWebUrl(url);
             e.Result = image;
         }
 
@@ -559,14 +558,14 @@ namespace Torvoza.Eip
         private void btnSorting_Click(object sender, EventArgs e)
         {
             this.popupMenu1.ShowPopup(this.barManager1, MousePosition);
-            BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "配货", "", "");
+            BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "配货", "", "");
         }
 
         private bool IsCustomerColumn(DevExpress.XtraGrid.Columns.GridColumn column)
         {
             DevExpress.XtraGrid.Columns.GridColumn[] columns = GetCustomerHorzColumns(bandGridControl1.advBandedGridView1);
             int index = Array.IndexOf(columns, column);
-            return index >= 0 ? true : false;
+            return index >= 0;
         }
 
         private void btnBillList_Click(object sender, EventArgs e)
@@ -639,7 +638,7 @@ namespace Torvoza.Eip
                     wf.Close();
                 }
             }
-            BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "保存", "", "");
+            BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "保存", "", "");
             BusinessCommon.ShowMessage(LanguageManager.GetLanguage("", "", "保存成功"), "");
             // After a successful save the form is disposed directly, and FormClosing does not run.
             base.Dispose();
@@ -1199,7 +1198,7 @@ namespace Torvoza.Eip
         private void btnTempSave_Click(object sender, EventArgs e)
         {
             SaveTemp();
-            BusinessCommon.RecordOperateLogData((short)0, FileName, ModuleName, "临时保存", "", "");
+            BusinessCommon.RecordOperateLogData(0, FileName, ModuleName, "临时保存", "", "");
         }
 
         private DataTable GetBillListDataSource()
