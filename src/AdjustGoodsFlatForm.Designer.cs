@@ -274,7 +274,7 @@ namespace Torvoza.Eip
             this.dgBillList.TabIndex = 20;
             this.dgBillList.ViewCollection.AddRange(new DevExpress.XtraGrid.Views.Base.BaseView[] {
             this.gvBillList});
-            this.dgBillList.DataSourceChanged += new System.EventHandler(this.dgCreditDetail_DataSourceChanged);
+            this.dgBillList.DataSourceChanged += new System.EventHandler(this.dgBillList_DataSourceChanged);
             // 
             // gvBillList
             // 

@@ -38,12 +38,12 @@ namespace Torvoza.Eip
 
         #region 变量
         private BackgroundWorker backWorkShowSKU;
-        private BackgroundWorker backWorkShopPicture;
+        private BackgroundWorker backWorkShowPicture;
         List<string> FixColumns;
         private System.Data.DataSet _DsMain = null;
 
-        private readonly string Customer_Log = "C+";
-        private readonly string Warehouse_Log = "W+";
+        private readonly string Customer_Prefix = "C+";
+        private readonly string Warehouse_Prefix = "W+";
 
         private DataTable DtGoodsZeroStockSaleFilter = null;
 
@@ -188,7 +188,7 @@ namespace Torvoza.Eip
             ArrayList list = new ArrayList();
             foreach (GridColumn column in gridView.Columns)
             {
-                if (column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase)) list.Add(column);
+                if (column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase)) list.Add(column);
             }
             GridColumn[] columns = (GridColumn[])list.ToArray(typeof(GridColumn));
             return columns;
@@ -201,36 +201,36 @@ namespace Torvoza.Eip
                 new string[] { "货号", "货品名称", "颜色编号", "颜色说明", "内长", "尺码", "可用库存", "累计分配", "数量","吊牌价","折扣","结算价","结算额" });
             bandGridControl1.advBandedGridView1.Columns["FieldName"].Visible = false;
             DataTable dt = bandGridControl1.DataSource;
-            foreach (GridBand bandedGridColumn in bandGridControl1.advBandedGridView1.Bands)
+            foreach (GridBand band in bandGridControl1.advBandedGridView1.Bands)
             {
                 // A band with an empty name is taken to be a fixed band with no party. It is
                 // skipped because it has no party lookup.
-                if (string.IsNullOrEmpty(bandedGridColumn.Name.Trim())) continue;
-                string customerID = GetCustomerID(bandedGridColumn.Name);
+                if (string.IsNullOrEmpty(band.Name.Trim())) continue;
+                string customerID = GetCustomerID(band.Name);
                 DataRow drTemp = GenericCommon.GetDataRowByDataTableSelect(dt.DataSet.Tables["Customer"], "Customer_ID = '" + customerID + "'");
 
-                if (drTemp != null && bandedGridColumn.Name.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase))
-                    bandedGridColumn.Caption = ConvertService.ConvertToString(drTemp["Abbrev"]);
+                if (drTemp != null && band.Name.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase))
+                    band.Caption = ConvertService.ConvertToString(drTemp["Abbrev"]);
                 else
                 {
                     drTemp = GenericCommon.GetDataRowByDataTableSelect(dt.DataSet.Tables["Warehouse"], "Warehouse_No = '" + customerID + "'");
-                    if (drTemp != null && bandedGridColumn.Name.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase))
-                        bandedGridColumn.Caption = ConvertService.ConvertToString(drTemp["Warehouse_Na"]);
+                    if (drTemp != null && band.Name.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase))
+                        band.Caption = ConvertService.ConvertToString(drTemp["Warehouse_Na"]);
                 }
-                foreach (GridColumn column in bandedGridColumn.Columns)
+                foreach (GridColumn column in band.Columns)
                 {
 					// Every column under a party band is named "band$kind". The kind decides the
 					// caption, and stock columns are also shaded orange so that they stand out as
 					// the cells that take clicks.
-					customerID = column.FieldName.Split('$')[1];
-                    if (customerID == "StockQt")
+					string kind = column.FieldName.Split('$')[1];
+                    if (kind == "StockQt")
                     {
                         column.Caption = "可用库存";
                         column.AppearanceCell.BackColor = Color.Orange;
                     }
-                    else if (customerID == "SaleQt")
+                    else if (kind == "SaleQt")
                         column.Caption = "销售";
-                    else if (customerID == "ForWay")
+                    else if (kind == "ForWay")
                         column.Caption = "在途";
                 }
             }
@@ -246,12 +246,12 @@ namespace Torvoza.Eip
                 string customerID = GetCustomerID(column.FieldName);
                 DataRow drTemp = GenericCommon.GetDataRowByDataTableSelect(dt.DataSet.Tables["Customer"], "Customer_ID = '" + customerID + "'");
 
-                if (drTemp != null && column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase))
+                if (drTemp != null && column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase))
                     column.Caption = ConvertService.ConvertToString(drTemp["Abbrev"]);
                 else
                 {
                     drTemp = GenericCommon.GetDataRowByDataTableSelect(dt.DataSet.Tables["Warehouse"], "Warehouse_No = '" + customerID + "'");
-                    if (drTemp != null && column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase))
+                    if (drTemp != null && column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase))
                         column.Caption = ConvertService.ConvertToString(drTemp["Warehouse_Na"]);
                 }
             }
@@ -261,9 +261,9 @@ namespace Torvoza.Eip
         /// This takes the band part of "C+xxx$StockQt" and drops the two-character prefix. For
         /// example, "C+S01$StockQt" gives "S01".
         /// </summary>
-        private string GetCustomerID(string customerID)
+        private string GetCustomerID(string fieldName)
         {
-            string str = GenericCommon.SplitID(customerID, "$");
+            string str = GenericCommon.SplitID(fieldName, "$");
             str = str.Substring(2).Trim();
             return str;
         }
@@ -272,21 +272,21 @@ namespace Torvoza.Eip
         /// </summary>
         private void BackgroupShowPicture(string goodsNo, string colorID)
         {
-            backWorkShopPicture = new BackgroundWorker();
-            backWorkShopPicture.DoWork += new DoWorkEventHandler(backWorkShopPicture_DoWork);
-            backWorkShopPicture.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backWorkShopPicture_RunWorkerCompleted);
-            backWorkShopPicture.RunWorkerAsync(new string[] { goodsNo, colorID });
+            backWorkShowPicture = new BackgroundWorker();
+            backWorkShowPicture.DoWork += new DoWorkEventHandler(backWorkShowPicture_DoWork);
+            backWorkShowPicture.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backWorkShowPicture_RunWorkerCompleted);
+            backWorkShowPicture.RunWorkerAsync(new string[] { goodsNo, colorID });
         }
 
-        private void backWorkShopPicture_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void backWorkShowPicture_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // The image comes from a separate worker for each row change. Only the latest worker's
             // image is shown, so a slow download that finishes after a later one is dropped.
-            if (sender != backWorkShopPicture) return;
+            if (sender != backWorkShowPicture) return;
             this.pictureEdit1.Image = (Image)e.Result;
         }
 
-        private void backWorkShopPicture_DoWork(object sender, DoWorkEventArgs e)
+        private void backWorkShowPicture_DoWork(object sender, DoWorkEventArgs e)
         {
             string[] argument = (string[])e.Argument;
             string goodsNo = ConvertService.ConvertToString(argument[0]);
@@ -362,11 +362,11 @@ namespace Torvoza.Eip
                 // Only the stock column of each party band counts. This counts the distinct colours
                 // of this item that have positive stock at the party. For example, two colours of
                 // one item with stock 4 and 0 at a shop give 1.
-                var cql = tableClone.AsEnumerable().Where(r => (ConvertService.ConvertToInt(r[customerID]) > 0 && ConvertService.ConvertToString(r["Goods_No"]) == goodsNo)).GroupBy(p => new { Goods_No = ConvertService.ConvertToString(p["Goods_No"]), ColorID = ConvertService.ConvertToString(p["ColorID"]) });
-                int sku = cql.Count();
+                var colorGroups = tableClone.AsEnumerable().Where(r => (ConvertService.ConvertToInt(r[customerID]) > 0 && ConvertService.ConvertToString(r["Goods_No"]) == goodsNo)).GroupBy(p => new { Goods_No = ConvertService.ConvertToString(p["Goods_No"]), ColorID = ConvertService.ConvertToString(p["ColorID"]) });
+                int sku = colorGroups.Count();
 
-                var CoskuCQL = dt.AsEnumerable().Where(r => (ConvertService.ConvertToString(r["ItemKey"]) == "SKUQuantity" && ConvertService.ConvertToString(r["Goods_No"]) == goodsNo)).ToList();
-                CoskuCQL.ForEach(rs =>
+                var skuQuantityRows = dt.AsEnumerable().Where(r => (ConvertService.ConvertToString(r["ItemKey"]) == "SKUQuantity" && ConvertService.ConvertToString(r["Goods_No"]) == goodsNo)).ToList();
+                skuQuantityRows.ForEach(rs =>
                 {
                     // SplitID is applied again on each pass over the same variable. The value is
                     // taken to be unchanged by a second split, so it keeps pointing at the band
@@ -578,7 +578,7 @@ namespace Torvoza.Eip
             GenericCommon.GridViewBestFitColumns(this.gvBillList);
         }
 
-        private void dgCreditDetail_DataSourceChanged(object sender, EventArgs e)
+        private void dgBillList_DataSourceChanged(object sender, EventArgs e)
         {
             LanguageManager.GridViewSetCaption(gvBillList, "",
                 new string[] { "ID", "BillName", "OutItem", "OutAbbrev", "InItem", "InAbbrev", "Goods_No", "Goods_Name", "ColorID", "Color", "Long", "Quantity" },
@@ -1032,26 +1032,26 @@ namespace Torvoza.Eip
                         switch (type)
                         {
                             case "Renotice":
-                                outItemAbbrev = Customer_Log + outItem + "$StockQt";
-                                inItemAbbrev = Warehouse_Log + inItem + "$StockQt";
+                                outItemAbbrev = Customer_Prefix + outItem + "$StockQt";
+                                inItemAbbrev = Warehouse_Prefix + inItem + "$StockQt";
 
                                 billName = "店铺退货通知";
                                 break;
                             case "Sorting":
-                                outItemAbbrev = Warehouse_Log + outItem + "$StockQt";
-                                inItemAbbrev = Customer_Log + inItem + "$StockQt";
+                                outItemAbbrev = Warehouse_Prefix + outItem + "$StockQt";
+                                inItemAbbrev = Customer_Prefix + inItem + "$StockQt";
 
                                 billName = "配货单";
                                 break;
                             case "ShopApplyOut":
-                                outItemAbbrev = Customer_Log + outItem + "$StockQt";
-                                inItemAbbrev = Customer_Log + inItem + "$StockQt";
+                                outItemAbbrev = Customer_Prefix + outItem + "$StockQt";
+                                inItemAbbrev = Customer_Prefix + inItem + "$StockQt";
 
                                 billName = "店铺调出通知";
                                 break;
                             case "ApplyOut":
-                                outItemAbbrev = Warehouse_Log + outItem + "$StockQt";
-                                inItemAbbrev = Warehouse_Log + inItem + "$StockQt";
+                                outItemAbbrev = Warehouse_Prefix + outItem + "$StockQt";
+                                inItemAbbrev = Warehouse_Prefix + inItem + "$StockQt";
 
                                 billName = "仓库调出通知";
                                 break;
@@ -1365,7 +1365,7 @@ namespace Torvoza.Eip
             return dtAll;
         }
 
-        private static DataTable GetAccountingDataByBatchForSorting(string moduleID, DataTable dtOutInItem, string priceType1)
+        private static DataTable GetAccountingDataByBatchForSorting(string moduleID, DataTable dtOutInItem, string priceType)
         {
             DataTable dtAccounting = new DataTable("Accounting");
             dtAccounting.Columns.Add("ModuleID", typeof(string));
@@ -1419,13 +1419,13 @@ namespace Torvoza.Eip
                         drNew["AccountingType"] = 2;
                     }
 
-                    drNew["PriceType"] = priceType1;
+                    drNew["PriceType"] = priceType;
                 }
             }
             return dtAccounting;
         }
 
-        private static DataTable GetAccountingDataByBatchForBillType(string moduleID, int billType, DataTable dtOutInItem, string priceType1)
+        private static DataTable GetAccountingDataByBatchForBillType(string moduleID, int billType, DataTable dtOutInItem, string priceType)
         {
             DataTable dtAccounting = new DataTable("Accounting");
             dtAccounting.Columns.Add("ModuleID", typeof(string));
@@ -1473,13 +1473,13 @@ namespace Torvoza.Eip
                         drNew["AccountingType"] = 2;
                     }
 
-                    drNew["PriceType"] = priceType1;
+                    drNew["PriceType"] = priceType;
                 }
             }
             return dtAccounting;
         }
 
-        private static DataTable GetAccountingDataByBatchForShopApplyOut(string moduleID, DataTable dtOutInItem, string priceType1)
+        private static DataTable GetAccountingDataByBatchForShopApplyOut(string moduleID, DataTable dtOutInItem, string priceType)
         {
             #region 店铺调出户头转换 且单据处理方式非自营、专柜且双方加盟需考虑ShopLoadOut24上交成本
             DataTable dtOutInItemDistinct = dtOutInItem.DefaultView.ToTable(true, new string[] { "OutItem", "InItem" });
@@ -1629,7 +1629,7 @@ namespace Torvoza.Eip
                         drNew["AccountingType"] = 2;
                     }
 
-                    drNew["PriceType"] = priceType1;
+                    drNew["PriceType"] = priceType;
                 }
             }
 
@@ -1637,7 +1637,7 @@ namespace Torvoza.Eip
             #endregion
         }
 
-        private static DataTable GetAccountingDataByBatchForApplyOut(string moduleID, DataTable dtOutInItem, string priceType1)
+        private static DataTable GetAccountingDataByBatchForApplyOut(string moduleID, DataTable dtOutInItem, string priceType)
         {
             DataTable dtAccounting = new DataTable("Accounting");
             dtAccounting.Columns.Add("ModuleID", typeof(string));
@@ -1685,7 +1685,7 @@ namespace Torvoza.Eip
                         drNew["AccountingType"] = 2;
                     }
 
-                    drNew["PriceType"] = priceType1;
+                    drNew["PriceType"] = priceType;
                 }
             }
             return dtAccounting;
@@ -1797,23 +1797,23 @@ namespace Torvoza.Eip
                     // to W+ gives ApplyOut, C+ to C+ gives ShopApplyOut, and W+ to C+ gives
                     // Sorting. This mapping must stay in step with the switch in ShowTemp and the
                     // oType tables in IsMove.
-                    if (hit1.Column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase))
+                    if (hit1.Column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase))
                     {
                         type = "Renotice";
                         billName = "店铺退货通知";
                     }
-                    else if (hit1.Column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase))
+                    else if (hit1.Column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase))
                     {
                         type = "ApplyOut";
                         billName = "仓库调出通知";
 
                     }
-                    else if (hit1.Column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase))
+                    else if (hit1.Column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase))
                     {
                         type = "ShopApplyOut";
                         billName = "店铺调出通知";
                     }
-                    else if (hit1.Column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase))
+                    else if (hit1.Column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase) && hit2.Column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase))
                     {
                         type = "Sorting";
                         billName = "配货单";
@@ -1860,7 +1860,7 @@ namespace Torvoza.Eip
                 else
                     fieldItem = "InItem";
                 string[] oType;
-                if (fieldName.StartsWith(Customer_Log))
+                if (fieldName.StartsWith(Customer_Prefix))
                 {
                     // For a shop, outgoing bills are Renotice and ShopApplyOut, and incoming bills
                     // are Sorting and ShopApplyOut. For a warehouse, outgoing bills are Sorting
@@ -1976,11 +1976,11 @@ namespace Torvoza.Eip
             string customerID = GetCustomerID(column.FieldName);
             DataRow drTemp = GenericCommon.GetDataRowByDataTableSelect(dtSource.DataSet.Tables["Customer"], "Customer_ID = '" + customerID + "'");
 
-            if (drTemp != null && column.FieldName.StartsWith(Customer_Log, StringComparison.OrdinalIgnoreCase)) return true;
+            if (drTemp != null && column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase)) return true;
             else
             {
                 drTemp = GenericCommon.GetDataRowByDataTableSelect(dtSource.DataSet.Tables["Warehouse"], "Warehouse_No = '" + customerID + "'");
-                if (drTemp != null && column.FieldName.StartsWith(Warehouse_Log, StringComparison.OrdinalIgnoreCase)) return true;
+                if (drTemp != null && column.FieldName.StartsWith(Warehouse_Prefix, StringComparison.OrdinalIgnoreCase)) return true;
             }
             return false;
         }
@@ -2137,7 +2137,7 @@ namespace Torvoza.Eip
                         // shop that share a code from both being adjusted.
                         if (type == "ShopApplyOut")
                         {
-                            if (fielName2.Contains(Warehouse_Log))
+                            if (fielName2.Contains(Warehouse_Prefix))
                             {
                                 continue;
                             }
@@ -2145,7 +2145,7 @@ namespace Torvoza.Eip
 
                         if (type == "ApplyOut")
                         {
-                            if (fielName2.Contains(Customer_Log))
+                            if (fielName2.Contains(Customer_Prefix))
                             {
                                 continue;
                             }
