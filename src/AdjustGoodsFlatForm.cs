@@ -190,8 +190,7 @@ namespace Torvoza.Eip
             {
                 if (column.FieldName.StartsWith(Customer_Prefix, StringComparison.OrdinalIgnoreCase)) list.Add(column);
             }
-            GridColumn[] columns = (GridColumn[])list.ToArray(typeof(GridColumn));
-            return columns;
+            return (GridColumn[])list.ToArray(typeof(GridColumn));
         }
 
         private void SetDetailHorzGrid()
@@ -239,7 +238,6 @@ namespace Torvoza.Eip
 
         private void SetCustomerHorzCaption(DevExpress.XtraGrid.Views.Grid.GridView gridView)
         {
-            DataTable dtSource = (DataTable)gridView.GridControl.DataSource;
             DataTable dt = bandGridControl1.DataSource;
             foreach (GridColumn column in gridView.Columns)
             {
@@ -263,9 +261,7 @@ namespace Torvoza.Eip
         /// </summary>
         private string GetCustomerID(string fieldName)
         {
-            string str = GenericCommon.SplitID(fieldName, "$");
-            str = str.Substring(2).Trim();
-            return str;
+            return GenericCommon.SplitID(fieldName, "$").Substring(2).Trim();
         }
         /// <summary>
         /// 设置商品图片。
@@ -297,8 +293,7 @@ namespace Torvoza.Eip
                 url = data.Url;
             // An empty URL is passed on when no picture record exists, and the call's result is
             // shown as is.
-            Image image = GenericCommon.GetPictureFromWebUrl(url);
-            e.Result = image;
+            e.Result = GenericCommon.GetPictureFromWebUrl(url);
         }
 
         private void gvDetailHorz_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
@@ -416,9 +411,7 @@ namespace Torvoza.Eip
         {
             // The prompt is shown whenever the grid has rows, whether or not a move was made. The
             // frozen-column setting is saved even when closing is cancelled.
-            bool isStockHandler = false;
-            if (bandGridControl1.advBandedGridView1.RowCount > 0) isStockHandler = true;
-            if (isStockHandler)
+            if (bandGridControl1.advBandedGridView1.RowCount > 0)
             {
                 if (DevExpress.XtraEditors.XtraMessageBox.Show("配货未完成，请确认是否退出？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) e.Cancel = true;
             }
@@ -564,8 +557,7 @@ namespace Torvoza.Eip
         private bool IsCustomerColumn(DevExpress.XtraGrid.Columns.GridColumn column)
         {
             DevExpress.XtraGrid.Columns.GridColumn[] columns = GetCustomerHorzColumns(bandGridControl1.advBandedGridView1);
-            int index = Array.IndexOf(columns, column);
-            return index >= 0;
+            return Array.IndexOf(columns, column) >= 0;
         }
 
         private void btnBillList_Click(object sender, EventArgs e)
@@ -1149,7 +1141,6 @@ namespace Torvoza.Eip
 
             string tempID = "";
 
-            DataTable dtDetail = (DataTable)this.bandGridControl1.gridControl1.DataSource;
             DataTable dtBillList = (DataTable)this.dgBillList.DataSource;
 
             if (!GenericCommon.IsHasRow(dtBillList))
@@ -1164,8 +1155,6 @@ namespace Torvoza.Eip
             ds.Tables.Remove("SmartSortingFlatDetail");
             dtBillListClone.TableName = "SmartSortingFlatDetail";
             ds.Tables.Add(dtBillListClone);
-            DataSet dsCus = new DataSet();
-            dsCus.Tables.Add(dtDetail.DataSet.Tables["Customer"].Copy());
 
             tempID = AdjustGoodsFlat.SaveSmartSorting(ds);
 
@@ -1236,7 +1225,6 @@ namespace Torvoza.Eip
 
         private void SetBillList(string type, string billName, string outItem, string outItemAbbrev, string inItem, string inItemAbbrev, int qty, DataRow drTemp, string sizeFieldName)
         {
-            DataTable dt = this.bandGridControl1.DataSource;
             DataTable dtBillList = GetBillListDataSource();
             DataRow dr = dtBillList.NewRow();
             // The ID is one more than the largest ID in the list, padded to five digits, so the
@@ -1911,8 +1899,7 @@ namespace Torvoza.Eip
         }
         private string GenKey(object rowHandle, object fieldName)
         {
-            string key = string.Format("{0},{1}", rowHandle, fieldName);
-            return key;
+            return string.Format("{0},{1}", rowHandle, fieldName);
         }
 
         private void gvBillList_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
